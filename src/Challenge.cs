@@ -37,11 +37,11 @@ public class Challenge
 
     public Bonus GetNumber(Bonus.Type type)
     {
-        if (type == Bonus.Type.Bird0 || type == Bonus.Type.Bird1)
+        if (type == Bonus.Type.Bird0 || type == Bonus.Type.Bird1 || type == Bonus.Type.Bird2)
         {
             return new Bonus(Bonus.Type.Bird0, numberBird);
         }
-        if (type == Bonus.Type.BirdFly0 || type == Bonus.Type.BirdFly1)
+        if (type == Bonus.Type.BirdFly0 || type == Bonus.Type.BirdFly1 || type == Bonus.Type.HeadBirdFly0 || type == Bonus.Type.HeadBirdFly1)
         {
             return new Bonus(Bonus.Type.BirdFly0, numberBirdFly);
         }

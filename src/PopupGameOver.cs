@@ -77,6 +77,7 @@ public class PopupGameOver : MonoBehaviour
         txtLevel.text = "LEVEL " + level;
 
         StartCoroutine(SetStart(numberStar, 0));
+        btnReplayNext.gameObject.SetActive(true);
         if (numberStar >= 1)
         {
             imgNext.SetActive(true);
