@@ -20,7 +20,7 @@ public static class Host
         Engine.scenes["Play"] = Scenes.Play;
         Engine.Build(Scenes.Loading);
         for (int i = 0; i < 600 && UnityEngine.Object.FindObjectOfType<UIManager>() == null; i++) Engine.Step();
-        Engine.Step();
+        Wait(0.05f);
     }
 
     public static void Wait(float seconds)
@@ -42,8 +42,7 @@ public static class Host
     {
         var button = Find<Button>(name);
         if (button == null || !button.interactable || (button.image != null && !button.image.raycastTarget)) return false;
-        button.onClick.Invoke();
-        Engine.Step();
+        Engine.Step(button.onClick.Invoke);
         return true;
     }
 
@@ -68,8 +67,7 @@ public static class Host
     {
         var slider = Find<Slider>(name);
         if (slider == null) return false;
-        slider.value = value;
-        Engine.Step();
+        Engine.Step(() => slider.value = value);
         return true;
     }
 

@@ -117,7 +117,8 @@ public static class Prefabs
     static GameObject HopDa()
     {
         var go = Piece("HopDa", Item.Type.HopDa, Bonus.Type.HopDa, 1, "Untagged", 1f, 1f, false);
-        var sides = new[] { ("left", -0.6f, 0f, 0.3f, 1.2f, -1f, 0f), ("right", 0.6f, 0f, 0.3f, 1.2f, 1f, 0f), ("top", 0f, 0.6f, 1.2f, 0.3f, 0f, 1f), ("bottom", 0f, -0.6f, 1.2f, 0.3f, 0f, -1f) };
+        // Each side's direction runs along it, so that HopDa's turn mirrors the arrow off that side.
+        var sides = new[] { ("left", -0.6f, 0f, 0.3f, 1.2f, 0f, 1f), ("right", 0.6f, 0f, 0.3f, 1.2f, 0f, -1f), ("top", 0f, 0.6f, 1.2f, 0.3f, 1f, 0f), ("bottom", 0f, -0.6f, 1.2f, 0.3f, -1f, 0f) };
         foreach (var (name, x, y, w, h, hx, hy) in sides)
         {
             var side = Obj(name, go.transform, x, y);

@@ -7,7 +7,7 @@ using UnityEngine;
 public class Bom : MonoBehaviour
 {
     public bool fly;
-    public float radius = 2;
+    public float radius = 2.5f;
     bool exploded;
 
     /// <summary>

@@ -32,13 +32,13 @@ namespace UnityEngine
         }
         static readonly FrameScheduler scheduler = new FrameScheduler();
 
-        /// <summary>Steps one frame of 1/60 s of game time.</summary>
-        public static void Step()
+        /// <summary>Steps one frame of 1/60 s of game time; input, a host's tap, is handled first.</summary>
+        public static void Step(Action input = null)
         {
             scheduler.thread = Thread.CurrentThread;
             var pending = new Task(scheduler.RunPending);
             pending.RunSynchronously(scheduler);
-            var frame = new Task(Frame);
+            var frame = new Task(() => Frame(input));
             frame.RunSynchronously(scheduler);
             if (frame.Exception != null) throw frame.Exception.InnerException;
         }
