@@ -22,8 +22,10 @@ public abstract class Game : IDisposable
 
     public void Dispose()
     {
+        var errors = string.Join("\n", Engine.Errors);
         Engine.Reset();
         Directory.Delete(data, true);
+        Assert.True(errors == "", errors);
     }
 
     /// <summary>A returning player: the missions up to open are open with no stars.</summary>

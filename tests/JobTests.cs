@@ -37,8 +37,9 @@ public class JobTests : Game
         Assert.True(Host.Find<AudioSource>("bg").isPlaying);
         Assert.Equal(9f / 16f, Camera.main.aspect);
         var cloud = Host.Find<Transform>("cloudfly").position;
-        Host.Wait(30);
+        Host.Wait(1);
         Assert.NotEqual(cloud, Host.Find<Transform>("cloudfly").position);
+        Host.Wait(30);
         Assert.Equal(4, Host.Find<Transform>("enviroment").childCount);
     }
 
@@ -190,6 +191,42 @@ public class JobTests : Game
     }
 
     [Fact]
+    public void Head_shots_drop_the_bird_and_its_bomb_and_crates_ducks_and_fish_are_hit()
+    {
+        Player();
+        Host.Start();
+        Play(3);
+        Piece("BirdFly0").SetActive(false);
+        var bird = Piece("BirdFly1");
+        var head = bird.GetComponentInChildren<Head>().transform.position;
+        float side = head.x > bird.transform.position.x ? 1 : -1;
+        Fire(head.x + side * 0.45f, head.y, -side * 10, 0);
+        Host.Wait(0.1f);
+        Assert.Equal("20", Text("UIGamePlay/txtCoinGame"));
+        Assert.False(bird.GetComponent<Animator>().GetBool("fly"));
+        Assert.True(Piece("Bom").GetComponent<Bom>().fly);
+        var crate = Piece("HopGo");
+        var arrow = Fire(-1.5f, -0.1f, 0, 6);
+        Host.Wait(0.1f);
+        Assert.Equal(crate.transform, arrow.transform.parent);
+        Assert.True(crate.GetComponent<Rigidbody2D>().velocity.y > 0);
+        Click("Pause");
+        Click("HomeGame");
+        Click("Yes");
+        Play(2);
+        foreach (var name in new[] { "Duck", "Fish0" })
+        {
+            var target = Piece(name).transform.position;
+            Fire(target.x, target.y + 0.5f, 0, -10);
+        }
+        Host.Wait(0.2f);
+        Assert.Equal("10", Text("UIGamePlay/txtCoinGame"));
+        Host.Wait(3);
+        Assert.Null(Piece("Duck"));
+        Assert.Null(Piece("Fish0"));
+    }
+
+    [Fact]
     public void Turners_redirect_black_holes_split_and_platforms_carry()
     {
         Player();
@@ -220,14 +257,33 @@ public class JobTests : Game
         Play(2);
         var bom = Piece("Bom").GetComponent<Bom>();
         var shark = Piece("Shark");
-        Fire(1.5f, -0.4f, 0, 1);
+        Fire(1.5f, -0.4f, 0, 12);
         Host.Wait(0.1f);
         Assert.True(bom.fly);
         Host.Wait(1.5f);
         Assert.True(bom == null);
+        Assert.Equal("10", Text("UIGamePlay/txtCoinGame"));
         Host.Wait(2.1f);
         Assert.True(shark == null);
+    }
+
+    [Fact]
+    public void The_shark_leaves_after_two_meals_and_counts()
+    {
+        Player();
+        Host.Start();
+        Play(2);
+        var shark = Piece("Shark");
+        for (int i = 0; i < 2; i++)
+        {
+            var bird = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Bird0") as GameObject, Mission);
+            bird.transform.position = shark.transform.position;
+            Host.Wait(0.1f);
+        }
+        Host.Wait(2);
         Assert.Equal("10", Text("UIGamePlay/txtCoinGame"));
+        Host.Wait(2.1f);
+        Assert.True(shark == null);
     }
 
     [Fact]
