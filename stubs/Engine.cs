@@ -246,10 +246,8 @@ namespace UnityEngine
         public float volume = 1;
         public bool loop;
         float until = -1;
-        public int plays;
         public void Play()
         {
-            plays++;
             until = Time.time + (clip == null ? 0 : clip.length);
         }
         public bool isPlaying => until >= 0 && (loop || Time.time < until);

@@ -373,13 +373,13 @@ public class JobTests : Game
         Click("Music");
         Assert.Equal(0, bg.volume);
         Assert.NotNull(Host.Find<Image>("Music/muteMusic"));
-        Click("Sound");
         var click = SoundManager.Instance.sounds[0];
-        int plays = click.plays;
-        Assert.True(plays > 0);
+        Assert.True(click.isPlaying);
+        Click("Sound");
+        Host.Wait(1);
         Click("SettingClose");
         Click("Shop");
-        Assert.Equal(plays, click.plays);
+        Assert.False(click.isPlaying);
         Click("ShopBack");
         Click("Setting");
         Host.Slide("SliderMusic", 0.5f);
