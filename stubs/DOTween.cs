@@ -16,8 +16,8 @@ namespace DG.Tweening
     using DG.Tweening.Core;
 
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, OutQuad }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, OutQuad }
+    public enum RotateMode { Fast }
 
     public class Tween
     {

@@ -115,7 +115,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Transform transform => collider.transform;
-        public GameObject gameObject => collider.gameObject;
     }
 
     /// <summary>Plain 2D physics: gravity, velocity, joints that hold, and boxes that overlap.</summary>
@@ -171,12 +170,11 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
     public struct Touch
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
