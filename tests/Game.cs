@@ -50,6 +50,14 @@ public abstract class Game : IDisposable
         Click("DetailPlay");
     }
 
+    /// <summary>Pause, Home, Yes: the mission is left for the home screen.</summary>
+    protected static void Leave()
+    {
+        Click("Pause");
+        Click("HomeGame");
+        Click("Yes");
+    }
+
     protected static GameObject Piece(string name)
     {
         for (int i = 0; i < Mission.childCount; i++)

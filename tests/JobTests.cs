@@ -87,9 +87,7 @@ public class JobTests : Game
         Assert.Equal(new Vector3(2, 3.5f, 0), Piece("Hostage").transform.position);
         Assert.Equal("3", Text("ItemArrow/Arrow"));
         Assert.Equal("1", Text("ItemHostage/Hostage"));
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Play(1);
         Assert.Equal("You have not enought energy!", Text("Notification/txtMessenge"));
     }
@@ -180,9 +178,7 @@ public class JobTests : Game
         Assert.Equal("10", Text("UIGamePlay/txtCoinGame"));
         Host.Wait(10);
         Assert.Null(Piece("Bird0"));
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Play(2);
         var arrow = Fire(3.6f, 0.5f, -6, 0);
         Host.Wait(0.3f);
@@ -210,9 +206,7 @@ public class JobTests : Game
         Host.Wait(0.1f);
         Assert.Equal(crate.transform, arrow.transform.parent);
         Assert.True(crate.GetComponent<Rigidbody2D>().velocity.y > 0);
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Play(2);
         foreach (var name in new[] { "Duck", "Fish0" })
         {
@@ -239,9 +233,7 @@ public class JobTests : Game
         Fire(0, 0, 0, 5);
         Host.Wait(0.2f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Arrow>().Count(a => a.CreateBuyHoldBlack));
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Play(2);
         Host.Wait(0.5f);
         var platform = Piece("DiChuyenQuaVeLenXuong").transform;
@@ -357,9 +349,7 @@ public class JobTests : Game
         Assert.Equal("Do you want exit this level ?", Text("Notification/txtMessenge"));
         Click("No");
         Assert.Contains("object Hostage", Screen);
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Assert.Contains("Play  Shop  Setting", Screen);
         Assert.Equal(0, Mission.childCount);
     }
@@ -439,9 +429,7 @@ public class JobTests : Game
         Play(4);
         Assert.Equal("Downloaded", LoadMission.Instance.GetMission(4).nameMission);
         Assert.Equal("1", Text("ItemHostage/Hostage"));
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Click("Play");
         Assert.NotNull(Host.Find<Image>("Mission5/lock"));
     }

@@ -82,9 +82,7 @@ public class RuleTests : Game
         Fire(-2.5f, 2.2f, 0, 3);
         Fire(0, 0, 0, 2);
         Host.Wait(0.2f);
-        Click("Pause");
-        Click("HomeGame");
-        Click("Yes");
+        Leave();
         Play(1);
         Fire(-5, 0, -5, 0);
         Fire(-5, 0, -5, 0);
