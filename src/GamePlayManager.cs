@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -74,17 +75,25 @@ public class GamePlayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts an arrow that stuck or went; the last one of the limit loses while goals remain.
+    /// Counts an arrow that stuck or went; the last one of the limit loses while goals remain once
+    /// its own hit has been credited, in the next frame.
     /// </summary>
     public void UsingArrow()
     {
         if (!playing)
             return;
         arrowUsed++;
-        if (chalenge.numberLimitArrow > 0 && arrowUsed >= chalenge.numberLimitArrow && !chalenge.CheckComplete())
+        if (chalenge.numberLimitArrow > 0 && arrowUsed >= chalenge.numberLimitArrow)
         {
-            GameOver(false);
+            StartCoroutine(LoseWhenGoalsRemain());
         }
+    }
+
+    IEnumerator LoseWhenGoalsRemain()
+    {
+        yield return null;
+        if (playing && !chalenge.CheckComplete())
+            GameOver(false);
     }
 
     /// <summary>

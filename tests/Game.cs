@@ -37,6 +37,14 @@ public abstract class Game : IDisposable
             Newtonsoft.Json.JsonConvert.SerializeObject(new { user = JsonUtility.ToJson(user), landau = "1" }));
     }
 
+    /// <summary>A level of the test's own, placed where a downloaded one would be.</summary>
+    protected void Level(int mission, Challenge chalenge, params (string name, Vector3 at)[] pieces)
+    {
+        chalenge.sideQuests ??= new SideQuest();
+        var infor = pieces.Select(p => new InforGameonject(p.name, p.at, Vector3.zero, Vector3.one)).ToArray();
+        File.WriteAllText(Path.Combine(data, mission + ".txt"), JsonUtility.ToJson(new InforScene("Test", infor, chalenge)));
+    }
+
     protected static User Mine => UserManager.Instance.Mine;
     protected static string Screen => Host.Screen();
     protected static Transform Mission => GamePlayManager.Instance.inforMission;

@@ -74,6 +74,25 @@ public class RuleTests : Game
     }
 
     [Fact]
+    public void The_last_arrow_wins_when_its_hit_completes_the_goals_and_loses_when_it_misses()
+    {
+        Level(1, new Challenge("duck", 0, 0, 0, 1, 0, 0, 0) { numberLimitArrow = 1 }, ("Duck", new Vector3(0, -4, 0)));
+        Host.Start();
+        Play(1);
+        var duck = Piece("Duck").transform.position;
+        Fire(duck.x, duck.y + 0.5f, 0, -10);
+        Host.Wait(1.5f);
+        Assert.Equal("LEVEL 1", Text("PopupGameOver/txtLevel"));
+        Assert.Contains("stars: 2", Screen);
+        Click("Home");
+        Play(1);
+        Fire(-5, 0, -5, 0);
+        Host.Wait(1);
+        Assert.Equal("LEVEL 1", Text("PopupGameOver/txtLevel"));
+        Assert.DoesNotContain("stars:", Screen);
+    }
+
+    [Fact]
     public void Arrows_destroyed_when_a_mission_ends_do_not_count_in_the_next()
     {
         Host.Start();
