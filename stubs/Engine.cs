@@ -307,7 +307,7 @@ namespace UnityEngine
                 return c;
             }
         }
-        static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Fields() };
+        static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Fields(), ObjectCreationHandling = ObjectCreationHandling.Replace };
         public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
         public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
     }

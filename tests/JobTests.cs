@@ -480,6 +480,7 @@ public class JobTests : Game
         Assert.Equal("5", Text("Home/Energy"));
         Assert.Equal(1, Mine.GetMission(1).numberStar);
         Assert.Equal(0, Mine.GetMission(2).numberStar);
+        Assert.Equal(new[] { 0 }, Mine.bows);
     }
 
     [Fact]
