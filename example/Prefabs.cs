@@ -117,8 +117,9 @@ public static class Prefabs
     static GameObject HopDa()
     {
         var go = Piece("HopDa", Item.Type.HopDa, Bonus.Type.HopDa, 1, "Untagged", 1f, 1f, false);
-        // Each side's direction runs along it, so that HopDa's turn mirrors the arrow off that side.
-        var sides = new[] { ("left", -0.6f, 0f, 0.3f, 1.2f, 0f, 1f), ("right", 0.6f, 0f, 0.3f, 1.2f, 0f, -1f), ("top", 0f, 0.6f, 1.2f, 0.3f, 1f, 0f), ("bottom", 0f, -0.6f, 1.2f, 0.3f, -1f, 0f) };
+        // Each side covers its own face only, and its direction runs along it, so that HopDa's turn
+        // mirrors the arrow off that side.
+        var sides = new[] { ("left", -0.6f, 0f, 0.3f, 1f, 0f, 1f), ("right", 0.6f, 0f, 0.3f, 1f, 0f, -1f), ("top", 0f, 0.6f, 1f, 0.3f, 1f, 0f), ("bottom", 0f, -0.6f, 1f, 0.3f, -1f, 0f) };
         foreach (var (name, x, y, w, h, hx, hy) in sides)
         {
             var side = Obj(name, go.transform, x, y);

@@ -150,7 +150,7 @@ public static class Scenes
         {
             UIManager.Instance.HidePopup("Mission");
             UIManager.Instance.ShowPopup("MainButton");
-            UIManager.Instance.ShowEnviromen(true);
+            UIManager.Instance.Show(true);
         });
         go.Add<LoadMissionUI>(l => { l.scrollView = scrollView; l.clickChalenge = template; l.detailChalenge = detailChalenge; });
         return go;
@@ -222,8 +222,8 @@ public static class Scenes
         return go.Add<PopupGameOver>(p =>
         {
             p.stars = stars.transform; p.txtLevel = Label("txtLevel", go.transform); p.txtCoin = Label("txtCoin", go.transform);
-            p.txtCoinX2 = Label("txtCoinX2", go.transform); p.btnHome = Btn("Home", go.transform);
-            p.btnReplayNext = Btn("ReplayNext", go.transform); p.btnX2Coin = Btn("X2Coin", go.transform);
+            p.btnHome = Btn("Home", go.transform); p.btnReplayNext = Btn("ReplayNext", go.transform);
+            p.btnX2Coin = Btn("X2Coin", go.transform); p.txtCoinX2 = Label("txtCoinX2", p.btnX2Coin.transform);
             p.imgReplay = Picture("imgReplay", p.btnReplayNext.transform).gameObject; p.imgNext = Picture("imgNext", p.btnReplayNext.transform).gameObject;
         });
     }

@@ -184,6 +184,9 @@ public class JobTests : Game
         Host.Wait(0.3f);
         Assert.True(arrow.GetComponent<Rigidbody2D>().velocity.x > 0);
         Assert.Equal("1", Text("UIGamePlay/txtCoinGame"));
+        var corner = Fire(1.6f, 0.85f, 3, 0);
+        Host.Wait(0.15f);
+        Assert.True(corner.GetComponent<Rigidbody2D>().velocity.x < 0);
     }
 
     [Fact]
@@ -315,6 +318,13 @@ public class JobTests : Game
         Click("DetailBack");
         Assert.Equal("starYellow", Host.Find<Image>("Mission1/star2").sprite.name);
         Assert.NotNull(Host.Find<Text>("Mission2/txtMission"));
+        Click("MissionBack");
+        Assert.Equal("20", Text("Home/Coin"));
+        Play(1);
+        for (int i = 0; i < 3; i++) Fire(-5, 0, -5, 0);
+        Host.Wait(2);
+        Assert.Equal("0", Text("PopupGameOver/txtCoin"));
+        Assert.DoesNotContain("txtCoinX2", Screen);
     }
 
     [Fact]
