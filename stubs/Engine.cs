@@ -117,7 +117,7 @@ namespace UnityEngine
         public Transform transform => collider.transform;
     }
 
-    /// <summary>Plain 2D physics: gravity, velocity, joints that hold, and boxes that overlap.</summary>
+    /// <summary>Plain 2D physics: gravity, velocity, joints that hold, boxes that overlap, and bodies that rest on kinematic ones.</summary>
     public static class Physics2D
     {
         public static readonly Vector2 gravity = new Vector2(0, -9.81f);
@@ -129,6 +129,7 @@ namespace UnityEngine
             foreach (var rb in live.OfType<Rigidbody2D>())
             {
                 if (rb.destroyed || rb.isKinematic || rb.Held(new HashSet<Rigidbody2D>())) continue;
+                if (contacts.Any(p => Rests(rb, p.Item1, p.Item2) || Rests(rb, p.Item2, p.Item1))) { rb.velocity = Vector2.zero; continue; }
                 rb.velocity += gravity * (rb.gravityScale * dt);
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
@@ -161,6 +162,10 @@ namespace UnityEngine
                 }
             }
         }
+
+        /// <summary>A body's solid collider touching the solid collider of a kinematic body rests on it.</summary>
+        static bool Rests(Rigidbody2D rb, Collider2D a, Collider2D on) =>
+            a.body == rb && !a.isTrigger && !on.isTrigger && !on.destroyed && on.enabled && on.body != null && on.body.isKinematic;
 
         static void Send(Collider2D to, string message, object arg, Collider2D other)
         {

@@ -238,10 +238,24 @@ public class JobTests : Game
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<Arrow>().Count(a => a.CreateBuyHoldBlack));
         Leave();
         Play(2);
-        Host.Wait(0.5f);
+        Host.Wait(1.5f);
+        Assert.Equal(Piece("Hostage").transform, UnityEngine.Object.FindObjectOfType<Hostage>().transform.parent);
+        Leave();
+        Level(1, new Challenge("two", 2, 0, 0, 0, 0, 0, 0), ("DiChuyenQuaVeLenXuong", new Vector3(0, 1, 0)), ("Hostage", new Vector3(0, 4.5f, 0)), ("Hostage", new Vector3(-3, 4.5f, 0)));
+        Play(1);
         var platform = Piece("DiChuyenQuaVeLenXuong").transform;
-        Assert.Equal(platform, UnityEngine.Object.FindObjectOfType<Hostage>().transform.parent);
-        Assert.True(platform.position.x < 0);
+        var freed = Piece("Hostage").GetComponent<Rope>().hostage.transform;
+        var other = Mission.GetChild(2).GetComponent<Rope>().hostage.transform;
+        var hanging = other.position;
+        Fire(0, 3.8f, 0, 5);
+        Host.Wait(1);
+        Assert.Equal(platform, freed.parent);
+        var left = freed.position;
+        Assert.True(left.x < 0);
+        Host.Wait(2.5f);
+        Assert.True(freed.position.x > left.x + 1);
+        Assert.Equal(left.y, freed.position.y, 0.01f);
+        Assert.Equal(hanging, other.position);
     }
 
     [Fact]
