@@ -188,6 +188,8 @@ public class MCController : MonoBehaviour
                 if (myTouches[i].phase == TouchPhase.Began)
                 {
                     Ready();
+                    // The pull starts from nothing; a refused shot's pull is not kept.
+                    force = 0;
 
                     vtChamDauTien = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                     // Both drag points share z = -1, so the drag vector has no z part.

@@ -113,6 +113,10 @@ public class JobTests : Game
         Assert.Null(Piece("Arrow"));
         Host.Swipe(from, new Vector2(640, 700));
         Assert.Null(Piece("Arrow"));
+        Leave();
+        Play(1);
+        Host.Swipe(from, from);
+        Assert.Equal("3", Text("ItemArrow/Arrow"));
     }
 
     [Fact]
