@@ -112,6 +112,7 @@ public class Challenge
         }
         else if (type == Bonus.Type.HeadBirdFly0 || type == Bonus.Type.HeadBirdFly1)
         {
+            if (sideQuests.headShotBirdFly > 0) sideQuests.headShotBirdFly--;
             if (numberBirdFly > 0)
             {
                 numberBirdFly--;

@@ -209,10 +209,14 @@ public class JobTests : Game
         Play(3);
         Piece("BirdFly0").SetActive(false);
         var bird = Piece("BirdFly1");
-        var head = bird.GetComponentInChildren<Head>().transform.position;
-        float side = head.x > bird.transform.position.x ? 1 : -1;
-        Fire(head.x + side * 0.45f, head.y, -side * 10, 0);
-        Host.Wait(0.1f);
+        void HeadShot(GameObject flyer)
+        {
+            var head = flyer.GetComponentInChildren<Head>().transform.position;
+            float side = head.x > flyer.transform.position.x ? 1 : -1;
+            Fire(head.x + side * 0.45f, head.y, -side * 10, 0);
+            Host.Wait(0.1f);
+        }
+        HeadShot(bird);
         Assert.Equal("20", Text("UIGamePlay/txtCoinGame"));
         Assert.False(bird.GetComponent<Animator>().GetBool("fly"));
         Assert.True(Piece("Bom").GetComponent<Bom>().fly);
@@ -233,6 +237,12 @@ public class JobTests : Game
         Host.Wait(3);
         Assert.Null(Piece("Duck"));
         Assert.Null(Piece("Fish0"));
+        Leave();
+        Level(1, new Challenge("head", 0, 0, 1, 0, 0, 0, 0) { sideQuests = new SideQuest { headShotBirdFly = 1 } }, ("BirdFly0", new Vector3(0, 4, 0)));
+        Play(1);
+        HeadShot(Piece("BirdFly0"));
+        Host.Wait(3);
+        Assert.Contains("stars: 2", Screen);
     }
 
     [Fact]
