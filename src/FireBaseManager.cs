@@ -2,6 +2,7 @@ using UnityEngine;
 
 using Firebase;
 using Firebase.Storage;
+using Firebase.Extensions;
 using System;
 using System.IO;
 
@@ -39,7 +40,7 @@ public class FireBaseManager : MonoBehaviour
         string local_url = path + "/MaxLevel.txt";
         StorageReference maxLevelRef = storage.GetReference("MaxLevel.txt");
 
-        maxLevelRef.GetFileAsync(local_url).ContinueWith(task =>
+        maxLevelRef.GetFileAsync(local_url).ContinueWithOnMainThread(task =>
         {
             if (!task.IsFaulted && !task.IsCanceled)
             {
@@ -66,7 +67,7 @@ public class FireBaseManager : MonoBehaviour
         string local_url = path + "/" + level + ".txt";
         StorageReference levelRef = storage.GetReference("Level/" + level + ".txt");
 
-        levelRef.GetFileAsync(local_url).ContinueWith(task =>
+        levelRef.GetFileAsync(local_url).ContinueWithOnMainThread(task =>
         {
             if (!task.IsFaulted && !task.IsCanceled)
             {

@@ -169,8 +169,9 @@ public class Item : MonoBehaviour
             GameObject effect = Instantiate(Resources.Load("Prefabs/EffectStone") as GameObject) as GameObject;
             effect.transform.position = tf.position;
 
-            // Awarded on every arrow hit, since HopDa has no starDestroy guard.
-            gamePlay.Complete(bonus);
+            // Every arrow bounces, but the bonus is awarded on the first hit only, and not for decoration.
+            if (!starDestroy && transform.parent.name != "enviroment") gamePlay.Complete(bonus);
+            starDestroy = true;
         }
 
         if (type == Type.Bird0 && collision.tag == "Arrow" && !starDestroy)

@@ -31,6 +31,8 @@ namespace UnityEngine
             }
         }
         static readonly FrameScheduler scheduler = new FrameScheduler();
+        /// <summary>The engine's main thread: the frame loop's, between frames.</summary>
+        internal static TaskScheduler MainThread => scheduler;
 
         /// <summary>Steps one frame of 1/60 s of game time; input, a host's tap, is handled first.</summary>
         public static void Step(Action input = null)

@@ -1,6 +1,6 @@
-// Stand-in for Firebase (Firebase, Firebase.Storage): the cloud bucket is the folder that the
-// FIREBASE_STORAGE_DIR environment variable names; a missing setting or file faults the task, as
-// when offline.
+// Stand-in for Firebase (Firebase, Firebase.Extensions, Firebase.Storage): the cloud bucket is the
+// folder that the FIREBASE_STORAGE_DIR environment variable names; a missing setting or file faults
+// the task, as when offline. Main-thread continuations run on the engine stand-in's frame loop.
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -12,6 +12,15 @@ namespace Firebase
     public static class FirebaseApp
     {
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync() => Task.FromResult(DependencyStatus.Available);
+    }
+}
+
+namespace Firebase.Extensions
+{
+    public static class TaskExtension
+    {
+        /// <summary>Runs the continuation on the engine's main thread, where scripts may call the engine.</summary>
+        public static Task ContinueWithOnMainThread(this Task task, Action<Task> continuation) => task.ContinueWith(continuation, UnityEngine.Engine.MainThread);
     }
 }
 

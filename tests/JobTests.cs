@@ -199,6 +199,7 @@ public class JobTests : Game
         var corner = Fire(1.6f, 0.85f, 3, 0);
         Host.Wait(0.15f);
         Assert.True(corner.GetComponent<Rigidbody2D>().velocity.x < 0);
+        Assert.Equal("6", Text("UIGamePlay/txtCoinGame"));
     }
 
     [Fact]
