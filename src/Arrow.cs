@@ -86,7 +86,7 @@ public class Arrow : MonoBehaviour
         {
             SoundManager.Instance.Play("ChamGo");
             Stop(collision.transform);
-            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectWood") as GameObject) as GameObject;
+            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectWood") as GameObject);
             effect.transform.position = transform.position;
         }
         if(collision.tag == "Bom")

@@ -20,7 +20,7 @@ public class Effect : MonoBehaviour
             eff.GetComponent<SpriteRenderer>().color = Color.white;
             eff.transform.localPosition = Vector2.zero + new Vector2(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f));
             eff.GetComponent<SpriteRenderer>().sprite = sprs[Random.Range(0, sprs.Length)];
-            eff.transform.DOMove((Vector3)((Vector2)eff.transform.position + new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(-0.2f, 0.2f))), 0.5f  ).OnComplete(delegate ()
+            eff.transform.DOMove((Vector2)eff.transform.position + new Vector2(Random.Range(-0.2f, 0.2f), Random.Range(-0.2f, 0.2f)), 0.5f  ).OnComplete(delegate ()
             {
                 DOTween.To(() => Color.white, x => eff.GetComponent<SpriteRenderer>().color = x, new Color(1, 1, 1, 0), 0.5f);
                 Destroy(gameObject, 0.5f);

@@ -28,8 +28,7 @@ public class HoldBlack : MonoBehaviour
             if (collision.GetComponent<Arrow>().CreateBuyHoldBlack)
                 return;
 
-            Rigidbody2D rb1 = collision.GetComponent<Rigidbody2D>();
-            Vector3 vt3 = rb1.velocity;
+            Vector3 velocity = collision.GetComponent<Rigidbody2D>().velocity;
             collision.transform.position = transform.position;
 
             GameObject Arrow1 = Instantiate(Resources.Load("Arrow/Arrow") as GameObject);
@@ -37,12 +36,12 @@ public class HoldBlack : MonoBehaviour
             Arrow1.GetComponent<Arrow>().CreateBuyHoldBlack = true;
             // Two copies leave at plus and minus 20 degrees from the incoming velocity, scaled by
             // 50 as force.
-            Arrow1.GetComponent<Rigidbody2D>().AddForce((Quaternion.Euler(0, 0, 20)) * vt3 * 50);
+            Arrow1.GetComponent<Rigidbody2D>().AddForce((Quaternion.Euler(0, 0, 20)) * velocity * 50);
 
             GameObject Arrow2 = Instantiate(Resources.Load("Arrow/Arrow") as GameObject);
             Arrow2.transform.position = transform.position;
             Arrow2.GetComponent<Arrow>().CreateBuyHoldBlack = true;
-            Arrow2.GetComponent<Rigidbody2D>().AddForce((Quaternion.Euler(0, 0, -20)) * vt3 * 50);
+            Arrow2.GetComponent<Rigidbody2D>().AddForce((Quaternion.Euler(0, 0, -20)) * velocity * 50);
         }
     }
 }

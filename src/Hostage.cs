@@ -10,7 +10,7 @@ public class Hostage : MonoBehaviour
 	public Sprite sprHeadDie;
 
 	const float maxHP = 100;
-	private float hp = 100;
+	private float hp = maxHP;
 
 	bool dieOne = false;
 	public bool free = false;

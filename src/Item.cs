@@ -151,7 +151,7 @@ public class Item : MonoBehaviour
             // pins itself to the crate.
             GetComponent<Rigidbody2D>().AddForce(v*10);
             collision.SendMessage("Stop", transform);
-            GameObject effect =  Instantiate(Resources.Load("Prefabs/EffectWood") as GameObject) as GameObject;
+            GameObject effect =  Instantiate(Resources.Load("Prefabs/EffectWood") as GameObject);
             effect.transform.position = collision.transform.position;
         }
         if (type == Type.HopDa && collision.tag == "Arrow")
@@ -166,7 +166,7 @@ public class Item : MonoBehaviour
             Vector2 directrion = Quaternion.Euler(0, 0, angle) * huong;
             collision.GetComponent<Rigidbody2D>().Sleep();
             collision.GetComponent<Rigidbody2D>().AddForce(directrion * v.magnitude * 40);
-            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectStone") as GameObject) as GameObject;
+            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectStone") as GameObject);
             effect.transform.position = tf.position;
 
             // Every arrow bounces, but the bonus is awarded on the first hit only, and not for decoration.

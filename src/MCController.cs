@@ -31,7 +31,7 @@ public class MCController : MonoBehaviour
 
     private bool canPlay = true;
     private float distacne = 0;
-    private float timeReloadArrow = 0.6f;
+    private float timeReloadArrow = Bow.maxShotSpeed;
     private Vector3 direction = Vector3.zero;
     private Vector3 angle = Vector3.zero;
     public int arrow = -1;
@@ -97,8 +97,6 @@ public class MCController : MonoBehaviour
             {
                 archery.sprite = spritesArchery[typeArchery * 3 + 1];
             }
-
-            float time = Time.time;
 
 
             hand.transform.DOKill();

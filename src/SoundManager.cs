@@ -63,7 +63,7 @@ public class SoundManager : MonoBehaviour
                 sounds[index].volume = volumeSound;
                 sounds[index].Play();
             } else {
-                AudioSource a = Instantiate(sounds[index]) as AudioSource;
+                AudioSource a = Instantiate(sounds[index]);
                 a.volume = volumeSound;
                 a.Play();
                 Destroy(a.gameObject, a.clip.length);

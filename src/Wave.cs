@@ -42,7 +42,7 @@ public class Wave : MonoBehaviour
         {
             // Hostage colliders sit on a child, so the parent object is destroyed.
             Destroy(collision.transform.parent.gameObject);
-            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectRotNuoc") as GameObject) as GameObject;
+            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectRotNuoc") as GameObject);
             effect.transform.position = collision.transform.position;
             Destroy(effect, 2);
             SoundManager.Instance.Play("RotNuoc");
@@ -51,7 +51,7 @@ public class Wave : MonoBehaviour
         if(collision.tag == "HopGo" || collision.tag == "Bird")
         {
             Destroy(collision.gameObject);
-            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectRotNuoc") as GameObject) as GameObject;
+            GameObject effect = Instantiate(Resources.Load("Prefabs/EffectRotNuoc") as GameObject);
             effect.transform.position = collision.transform.position;
             Destroy(effect, 2);
             SoundManager.Instance.Play("RotNuoc");
