@@ -135,7 +135,7 @@ public class Challenge
             bonus = new List<TotalBonus>();
         }
 
-        int index = bonus.FindIndex((TotalBonus) => TotalBonus.bonus.type == type);
+        int index = bonus.FindIndex(total => total.bonus.type == type);
         if (index >= 0)
         {
             bonus[index].amount++;

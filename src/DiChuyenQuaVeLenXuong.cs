@@ -18,11 +18,11 @@ public class DiChuyenQuaVeLenXuong : MonoBehaviour
     /// <summary>
     /// The argument picks the target: true goes to vt1, false to vt2; each finished leg flips it.
     /// </summary>
-    void Run(bool vt11)
+    void Run(bool toVt1)
     {
-        Vector2 vtEnd = vt11 ? vt1 : vt2;
+        Vector2 vtEnd = toVt1 ? vt1 : vt2;
         // Duration equals distance, so speed is one unit per second, e.g. 4 units takes 4 seconds.
-        transform.DOMove(vtEnd, ((Vector2)transform.position - vtEnd).magnitude * 1f).SetEase(Ease.Linear).OnComplete(()=> { Run(!vt11); });
+        transform.DOMove(vtEnd, ((Vector2)transform.position - vtEnd).magnitude * 1f).SetEase(Ease.Linear).OnComplete(()=> { Run(!toVt1); });
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scene piece whose reaction to an arrow depends on its Type; each kind reports its Bonus to
-/// GamePlayManager at most once, guarded by starDestroy.
+/// GamePlayManager at most once, guarded by the hit flag.
 /// </summary>
 public class Item : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class Item : MonoBehaviour
     /// Set on the first arrow hit so repeat triggers from the same or later arrows do not replay
     /// sound, animation or the bonus.
     /// </summary>
-    bool starDestroy;
+    bool hit;
 
     public Bonus bonus;
     /// <summary>
@@ -135,10 +135,10 @@ public class Item : MonoBehaviour
     {
         // Pieces under the object named "enviroment" are decoration: they react to hits but award
         // no bonus.
-        if (type == Type.Star && collision.tag == "Arrow" && !starDestroy) {
+        if (type == Type.Star && collision.tag == "Arrow" && !hit) {
 
             SoundManager.Instance.Play("ChamSao");
-            starDestroy = true;
+            hit = true;
             GetComponent<Animator>().SetBool("destroy", true);
             Destroy(gameObject, 0.5f);
             if(transform.parent.name != "enviroment")gamePlay.Complete(bonus);
@@ -163,21 +163,21 @@ public class Item : MonoBehaviour
             // the arrow that way with force scaled by its old speed; Sleep clears the old motion
             // first.
             float angle= Vector2.Angle(v, huong);
-            Vector2 directrion = Quaternion.Euler(0, 0, angle) * huong;
+            Vector2 direction = Quaternion.Euler(0, 0, angle) * huong;
             collision.GetComponent<Rigidbody2D>().Sleep();
-            collision.GetComponent<Rigidbody2D>().AddForce(directrion * v.magnitude * 40);
+            collision.GetComponent<Rigidbody2D>().AddForce(direction * v.magnitude * 40);
             GameObject effect = Instantiate(Resources.Load("Prefabs/EffectStone") as GameObject);
             effect.transform.position = tf.position;
 
             // Every arrow bounces, but the bonus is awarded on the first hit only, and not for decoration.
-            if (!starDestroy && transform.parent.name != "enviroment") gamePlay.Complete(bonus);
-            starDestroy = true;
+            if (!hit && transform.parent.name != "enviroment") gamePlay.Complete(bonus);
+            hit = true;
         }
 
-        if (type == Type.Bird0 && collision.tag == "Arrow" && !starDestroy)
+        if (type == Type.Bird0 && collision.tag == "Arrow" && !hit)
         {
             SoundManager.Instance.Play("ChamChim");
-            starDestroy = true;
+            hit = true;
             GetComponent<Animator>().SetBool("fly", true);
 
             Vector2 endVt;
@@ -206,10 +206,10 @@ public class Item : MonoBehaviour
             if (transform.parent.name != "enviroment") gamePlay.Complete(bonus);
         }
 
-        if (type == Type.Bird1 && collision.tag == "Arrow" && !starDestroy)
+        if (type == Type.Bird1 && collision.tag == "Arrow" && !hit)
         {
             SoundManager.Instance.Play("ChamChim");
-            starDestroy = true;
+            hit = true;
             GetComponent<Animator>().SetBool("fly", true);
 
             Vector2 endVt;
@@ -235,19 +235,19 @@ public class Item : MonoBehaviour
             if (transform.parent.name != "enviroment") gamePlay.Complete(bonus);
         }
 
-        if (type == Type.Bird2 && collision.tag == "Arrow" && !starDestroy)
+        if (type == Type.Bird2 && collision.tag == "Arrow" && !hit)
         {
             SoundManager.Instance.Play("ChamChim");
-            starDestroy = true;
+            hit = true;
             GetComponent<Animator>().SetBool("fly", true);
             // Bird2 only switches animation; it neither moves nor is destroyed here.
             gamePlay.Complete(bonus);
         }
 
-        if (type == Type.Duck && collision.tag == "Arrow" && !starDestroy)
+        if (type == Type.Duck && collision.tag == "Arrow" && !hit)
         {
             SoundManager.Instance.Play("ChamGo");
-            starDestroy = true;
+            hit = true;
             collision.SendMessage("Stop", transform);
             // Kills the endless swim tween so the sinking and drifting tweens are not overridden
             // by the next loop leg.
@@ -261,17 +261,17 @@ public class Item : MonoBehaviour
 
         if(type == Type.BirdFly0 || type == Type.BirdFly1)
         {
-            if (collision.tag == "Arrow" && !starDestroy)
+            if (collision.tag == "Arrow" && !hit)
             {
                 ChimBayTrungTen(collision);
             }
         }
 
-        if (type == Type.Fish0 && collision.tag == "Arrow" && !starDestroy)
+        if (type == Type.Fish0 && collision.tag == "Arrow" && !hit)
         {
             SoundManager.Instance.Play("ChamGo");
 
-            starDestroy = true;
+            hit = true;
             collision.SendMessage("Stop", transform);
             GetComponent<Animator>().SetBool("die", true);
             transform.DOKill();
@@ -294,7 +294,7 @@ public class Item : MonoBehaviour
         transform.GetChild(0).GetComponent<Head>().startDestroy = true;
         SoundManager.Instance.Play("ChamGo");
         GetComponent<Animator>().SetBool("fly", false);
-        starDestroy = true;
+        hit = true;
         collision.SendMessage("Stop", transform);
         transform.DOKill();
         transform.DORotate(new Vector3(0, transform.eulerAngles.y, 150), 0.5f);
@@ -325,7 +325,7 @@ public class Item : MonoBehaviour
     {
         if (type == Type.BirdFly0 || type == Type.BirdFly1)
         {
-            if (!starDestroy)
+            if (!hit)
             {
                 GetComponent<Animator>().SetBool("fly", true);
             }

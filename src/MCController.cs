@@ -30,7 +30,7 @@ public class MCController : MonoBehaviour
     private bool ready = false;
 
     private bool canPlay = true;
-    private float distacne = 0;
+    private float distance = 0;
     private float timeReloadArrow = Bow.maxShotSpeed;
     private Vector3 direction = Vector3.zero;
     private Vector3 angle = Vector3.zero;
@@ -78,11 +78,11 @@ public class MCController : MonoBehaviour
 
     private void ChangeState(int _state, bool _ready = false)
     {
-        Vector3 new1 = new Vector3(0, 0, 150f);
-        Vector3 new2 = new Vector3(0, 0, 50f);
+        Vector3 hand0Released = new Vector3(0, 0, 150f);
+        Vector3 hand1Released = new Vector3(0, 0, 50f);
 
-        Vector3 new3 = new Vector3(0, 0, 25f);
-        Vector3 new4 = new Vector3(0, 0, 164f);
+        Vector3 hand0Drawn = new Vector3(0, 0, 25f);
+        Vector3 hand1Drawn = new Vector3(0, 0, 164f);
 
         state = _state;
         if (state == 0)
@@ -90,8 +90,8 @@ public class MCController : MonoBehaviour
             archery.sprite = spritesArchery[typeArchery * 3 + 2];
             hand0.transform.DOKill();
             hand1.transform.DOKill();
-            hand0.transform.DOLocalRotate(new1, 0.3f);
-            hand1.transform.DOLocalRotate(new2, 0.3f);
+            hand0.transform.DOLocalRotate(hand0Released, 0.3f);
+            hand1.transform.DOLocalRotate(hand1Released, 0.3f);
 
             if (_ready)
             {
@@ -115,8 +115,8 @@ public class MCController : MonoBehaviour
             archery.sprite = spritesArchery[typeArchery * 3];
             hand0.transform.DOKill();
             hand1.transform.DOKill();
-            hand0.transform.DOLocalRotate(new3, 0.3f);
-            hand1.transform.DOLocalRotate(new4, 0.3f);
+            hand0.transform.DOLocalRotate(hand0Drawn, 0.3f);
+            hand1.transform.DOLocalRotate(hand1Drawn, 0.3f);
 
         }
     }
@@ -223,15 +223,15 @@ public class MCController : MonoBehaviour
 
                         // The first move records how far the finger already is. That distance is a
                         // dead zone, and the pull is measured beyond it.
-                        if (distacne == 0 && ready)
+                        if (distance == 0 && ready)
                         {
-                            distacne = (vtHienTai - vtChamDauTien).magnitude;
+                            distance = (vtHienTai - vtChamDauTien).magnitude;
                         }
                         else
                         {
                             float newdistance = (vtHienTai - vtChamDauTien).magnitude;
 
-                            newdistance -= distacne;
+                            newdistance -= distance;
 
 
 
@@ -271,7 +271,7 @@ public class MCController : MonoBehaviour
                 {
                     Shot();
                     // Reset so the next draw records a new dead zone.
-                    distacne = 0;
+                    distance = 0;
                     showDirection.GetComponent<SpriteRenderer>().sprite = arrowDirection[0];
 
                     showDirection.transform.localScale = Vector3.zero;

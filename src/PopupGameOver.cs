@@ -50,7 +50,7 @@ public class PopupGameOver : MonoBehaviour
         this.coin = coin;
         UIManager.Instance.ShowInfor();
         gameObject.SetActive(true);
-        // Assumes stars has at least three children. All are hidden before SetStart reveals
+        // Assumes stars has at least three children. All are hidden before SetStar reveals
         // numberStar of them.
         stars.GetChild(0).gameObject.SetActive(false);
         stars.GetChild(1).gameObject.SetActive(false);
@@ -76,7 +76,7 @@ public class PopupGameOver : MonoBehaviour
 
         txtLevel.text = "LEVEL " + level;
 
-        StartCoroutine(SetStart(numberStar, 0));
+        StartCoroutine(SetStar(numberStar, 0));
         btnReplayNext.gameObject.SetActive(true);
         if (numberStar >= 1)
         {
@@ -151,7 +151,7 @@ public class PopupGameOver : MonoBehaviour
     /// Each call waits 0.4 s × index measured from its own start. Stars appear at 0 s, 0.4 s and
     /// 1.2 s; numberStar 0 shows none.
     /// </summary>
-    IEnumerator SetStart(int numberStar,int index = 0)
+    IEnumerator SetStar(int numberStar,int index = 0)
     {
         yield return new WaitForSeconds(0.2f*(index*2));
         if (numberStar > 0)
@@ -160,7 +160,7 @@ public class PopupGameOver : MonoBehaviour
             index++;
             if (index<numberStar)
             {
-                StartCoroutine(SetStart(numberStar, index));
+                StartCoroutine(SetStar(numberStar, index));
             }
         }
     }

@@ -52,9 +52,9 @@ public class ScrollViewMission : MonoBehaviour
                 break;
             }
         }
-        Vector3 vector3 = new Vector2(-space * index, 0);
+        Vector3 snapPosition = new Vector2(-space * index, 0);
         // Kills the previous snap tween so two tweens do not move content at once.
         DOTween.Kill("drag");
-        DOTween.To(() => content.transform.localPosition, v => content.transform.localPosition = v, vector3, .5f).SetId("drag");
+        DOTween.To(() => content.transform.localPosition, v => content.transform.localPosition = v, snapPosition, .5f).SetId("drag");
     }
 }

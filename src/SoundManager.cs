@@ -54,7 +54,7 @@ public class SoundManager : MonoBehaviour
         if (muteSound) {
             return;
         }
-        int index = sounds.FindIndex(AudioSource => AudioSource.name == _name);
+        int index = sounds.FindIndex(source => source.name == _name);
         if (index >= 0)
         {
             // If this source is already playing, a temporary copy plays the overlap instead of

@@ -46,9 +46,9 @@ public class UIGamePlay : MonoBehaviour
     /// </summary>
     public void UpdateItem(Bonus.Type type, int number)
     {
-        int index = items.FindIndex((ItemUIGameplay) =>
+        int index = items.FindIndex(item =>
         {
-            return ItemUIGameplay.type == type;
+            return item.type == type;
         });
 
         if (index >= 0)
@@ -62,9 +62,9 @@ public class UIGamePlay : MonoBehaviour
     /// </summary>
     public void ShowItem(Bonus.Type type, int number)
     {
-        int index = items.FindIndex((ItemUIGameplay) =>
+        int index = items.FindIndex(item =>
         {
-            return ItemUIGameplay.type == type;
+            return item.type == type;
         });
 
         if (index >= 0)
