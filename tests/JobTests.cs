@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One short test a job of JOBS.md, through the Play scene as the host builds it.</summary>
+/// <summary>One short test for each job the game offers, through the Play scene as the host builds it.</summary>
 public class JobTests : Game
 {
     static readonly Vector2 from = new Vector2(540, 960), rescue = new Vector2(457, 569);
