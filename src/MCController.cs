@@ -98,7 +98,6 @@ public class MCController : MonoBehaviour
                 archery.sprite = spritesArchery[typeArchery * 3 + 1];
             }
 
-
             hand.transform.DOKill();
             // The reload lasts the bow's shotSpeed. Input comes back only when this tween
             // completes.
